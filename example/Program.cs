@@ -7,6 +7,8 @@ namespace WDUtilities.Example
     {
         public static void Main()
         {
+            Console.WriteLine("Nation: {0}", CultureExtensions.GetMachineCurrentLocation());
+
             TimeRemainingCalculator calculator = new TimeRemainingCalculator { ItemCount = 5 };
             calculator.Start();
 
