@@ -24,7 +24,7 @@ namespace WDUtilities
 
         public static bool IsChinese(this CultureInfo culture)
         {
-            string mCurrentLocation = GetMachineCurrentLocation();
+            GetMachineCurrentLocation();
 
             return false;
         }
