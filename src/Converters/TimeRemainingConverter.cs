@@ -125,17 +125,17 @@ namespace WDUtilities.Converters
                 string largeText = Format(largeValue, LargeUnits, LargeUnit);
                 // Integer division truncates to a multiple of Resolution. With 5, 47 minutes
                 // becomes 45. With 15, 44 seconds becomes 30 and 14 seconds becomes 0.
-                int resolution = smallValue / Resolution * Resolution;
+                int roundedSmallValue = smallValue / Resolution * Resolution;
 
                 // The small part is dropped when the unit has no small part or when it rounds to
                 // zero, so 1 h 3 m shows only "1 hour".
-                if (String.IsNullOrEmpty(SmallUnits) || (resolution == 0))
+                if (String.IsNullOrEmpty(SmallUnits) || (roundedSmallValue == 0))
                 {
                     text = largeText;
                 }
                 else
                 {
-                    string smallText = Format(resolution, SmallUnits, SmallUnit);
+                    string smallText = Format(roundedSmallValue, SmallUnits, SmallUnit);
 
                     text = String.Format(TIME_REMAINING_COMBINATION_FORMAT, largeText, smallText);
                 }
